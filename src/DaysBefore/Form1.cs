@@ -31,9 +31,11 @@ namespace DaysBefore
 
 		private void Form1_Load(object sender, EventArgs e)
 		{
-			this.birthdaycheckbox.Checked = Properties.Settings.Default.birthday;
-			this.newyearcheckbox.Checked = Properties.Settings.Default.newyear;
+			bool birthday = Properties.Settings.Default.birthday;
+			bool newyear = Properties.Settings.Default.newyear;
 			this.dateTimePicker1.Value = Properties.Settings.Default.dateTime;
+			this.birthdaycheckbox.Checked = birthday;
+			this.newyearcheckbox.Checked = newyear;
 		}
 
 		private void Form1_FormClosing(object sender, FormClosingEventArgs e)

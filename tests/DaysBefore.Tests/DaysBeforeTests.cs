@@ -71,6 +71,40 @@ namespace DaysBefore.Tests
 			}
 		}
 
+		[Fact]
+		public void SettingsWindowShowsSavedSettingsAndSavesChanges()
+		{
+			DateTime date = new DateTime(2027, 5, 24);
+			Settings.Default.newyear = false;
+			Settings.Default.birthday = true;
+			Settings.Default.dateTime = date;
+			Settings.Default.Save();
+			Form1 form = new Form1();
+			try
+			{
+				form.Show();
+				CheckBox newyear = (CheckBox)form.Controls["newyearcheckbox"];
+				CheckBox birthday = (CheckBox)form.Controls["birthdaycheckbox"];
+				DateTimePicker picker = (DateTimePicker)form.Controls["dateTimePicker1"];
+				Assert.Equal(new object[] { false, true, date }, new object[] { newyear.Checked, birthday.Checked, picker.Value });
+				Settings.Default.Reload();
+				Assert.Equal(new object[] { false, true, date }, new object[] { Settings.Default.newyear, Settings.Default.birthday, Settings.Default.dateTime });
+				birthday.Checked = false;
+				Settings.Default.Reload();
+				Assert.False(Settings.Default.birthday);
+				picker.Value = date.AddDays(1);
+				((Button)form.Controls.Find("save", true)[0]).PerformClick();
+				Settings.Default.Reload();
+				Assert.Equal(date.AddDays(1), Settings.Default.dateTime);
+			}
+			finally
+			{
+				// Mono destroys the window once its queue runs, before the next test looks for windows named DaysBefore.
+				form.Dispose();
+				Application.DoEvents();
+			}
+		}
+
 		// Mono rereads the registry's files only once every key on them is closed.
 		private static object RunValue()
 		{
