@@ -59,11 +59,12 @@ namespace DaysBefore.Tests
 			{
 				closure.GetField("notif").SetValue(state, notif);
 				DateTime today = DateTime.Today;
+				DateTime birthday = new DateTime(today.Year + 1, 5, 24);
 				Settings.Default.newyear = true;
 				Settings.Default.birthday = true;
-				Settings.Default.dateTime = new DateTime(today.Year + 1, 5, 24);
+				Settings.Default.dateTime = birthday;
 				mouseMove.Invoke(state, new object[] { notif, null });
-				Assert.Equal("Дней до Нового Года: " + (new DateTime(today.Year, 12, 31) - today).Days + "\nДней до дня рождения: " + (new DateTime(today.Year + 1, 5, 24) - today).Days, notif.Text);
+				Assert.Equal("Дней до Нового Года: " + (new DateTime(today.Year, 12, 31) - today).Days + "\nДней до дня рождения: " + (birthday - today).Days, notif.Text);
 				Settings.Default.newyear = false;
 				Settings.Default.birthday = false;
 				mouseMove.Invoke(state, new object[] { notif, null });
