@@ -43,7 +43,12 @@ namespace DaysBefore
 				if (Settings.Default.birthday)
 				{
 					DateTime dateTime = Settings.Default.dateTime;
-					text2 = "Дней до дня рождения: " + dateTime.Subtract(DateTime.Today.Date).Days;
+					int years = DateTime.Today.Year - dateTime.Year;
+					if (dateTime.AddYears(years).Date < DateTime.Today)
+					{
+						years++;
+					}
+					text2 = "Дней до дня рождения: " + dateTime.AddYears(years).Date.Subtract(DateTime.Today.Date).Days;
 				}
 				notif.Text = text + "\n" + text2;
 			};

@@ -59,13 +59,17 @@ namespace DaysBefore.Tests
 			{
 				closure.GetField("notif").SetValue(state, notif);
 				DateTime today = DateTime.Today;
-				DateTime birthday = new DateTime(today.Year + 1, 5, 24);
+				// A birth date counts to its next yearly day: yesterday's comes in a year, today's is today.
+				DateTime birthday = today.AddDays(-1).AddYears(-20);
 				Settings.Default.newyear = true;
 				Settings.Default.birthday = true;
 				Settings.Default.dateTime = birthday;
 				mouseMove.Invoke(state, new object[] { notif, null });
-				Assert.Equal("Дней до Нового Года: " + (new DateTime(today.Year, 12, 31) - today).Days + "\nДней до дня рождения: " + (birthday - today).Days, notif.Text);
+				Assert.Equal("Дней до Нового Года: " + (new DateTime(today.Year, 12, 31) - today).Days + "\nДней до дня рождения: " + (today.AddDays(-1).AddYears(1) - today).Days, notif.Text);
 				Settings.Default.newyear = false;
+				Settings.Default.dateTime = today.AddYears(-20).AddHours(6);
+				mouseMove.Invoke(state, new object[] { notif, null });
+				Assert.Equal("\nДней до дня рождения: 0", notif.Text);
 				Settings.Default.birthday = false;
 				mouseMove.Invoke(state, new object[] { notif, null });
 				Assert.Equal("\n", notif.Text);
