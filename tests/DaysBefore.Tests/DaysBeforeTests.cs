@@ -25,9 +25,9 @@ namespace DaysBefore.Tests
 				string panel = Xdotool("search --name ^panel$");
 				Assert.True(WaitFor(() => !Xdotool("getwindowgeometry " + panel).Contains("Geometry: 2x")));
 				Xdotool("mousemove --window " + panel + " 13 16 click 1");
-				Assert.True(WaitFor(() => Xdotool("search --name ^DaysBefore$") != ""));
+				Assert.True(WaitFor(() => Xdotool("search --onlyvisible --name ^DaysBefore$") != ""));
 				// 50 110 lies on Отключить in Form1's client area, as the designer and Mono lay it out.
-				string off = "mousemove --window " + Xdotool("search --name ^DaysBefore$") + " 50 110 click 1";
+				string off = "mousemove --window " + Xdotool("search --onlyvisible --name ^DaysBefore$") + " 50 110 click 1";
 				Xdotool(off);
 				Assert.True(WaitFor(() => Xdotool("search --name ^Cancel$") != ""));
 				Xdotool("key Escape");
