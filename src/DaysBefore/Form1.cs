@@ -92,7 +92,6 @@ namespace DaysBefore
 		{
 			if (MessageBox.Show("Отключить программу? Она перестанет автоматически запускаться с системой.", "Закрыть?", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.OK)
 			{
-				string executablePath = Application.ExecutablePath;
 				RegistryKey registryKey = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run\\");
 				try
 				{
