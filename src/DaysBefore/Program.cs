@@ -34,11 +34,11 @@ namespace DaysBefore
 			};
 			notif.MouseMove += delegate
 			{
-				string text = "";
-				string text2 = "";
+				string newYearText = "";
+				string birthdayText = "";
 				if (Settings.Default.newyear)
 				{
-					text = "Дней до Нового Года: " + (DateTime.DaysInMonth(DateTime.Today.Year, 1) + DateTime.DaysInMonth(DateTime.Today.Year, 2) + DateTime.DaysInMonth(DateTime.Today.Year, 3) + DateTime.DaysInMonth(DateTime.Today.Year, 4) + DateTime.DaysInMonth(DateTime.Today.Year, 5) + DateTime.DaysInMonth(DateTime.Today.Year, 6) + DateTime.DaysInMonth(DateTime.Today.Year, 7) + DateTime.DaysInMonth(DateTime.Today.Year, 8) + DateTime.DaysInMonth(DateTime.Today.Year, 9) + DateTime.DaysInMonth(DateTime.Today.Year, 10) + DateTime.DaysInMonth(DateTime.Today.Year, 11) + DateTime.DaysInMonth(DateTime.Today.Year, 12) - DateTime.Today.DayOfYear);
+					newYearText = "Дней до Нового Года: " + (DateTime.DaysInMonth(DateTime.Today.Year, 1) + DateTime.DaysInMonth(DateTime.Today.Year, 2) + DateTime.DaysInMonth(DateTime.Today.Year, 3) + DateTime.DaysInMonth(DateTime.Today.Year, 4) + DateTime.DaysInMonth(DateTime.Today.Year, 5) + DateTime.DaysInMonth(DateTime.Today.Year, 6) + DateTime.DaysInMonth(DateTime.Today.Year, 7) + DateTime.DaysInMonth(DateTime.Today.Year, 8) + DateTime.DaysInMonth(DateTime.Today.Year, 9) + DateTime.DaysInMonth(DateTime.Today.Year, 10) + DateTime.DaysInMonth(DateTime.Today.Year, 11) + DateTime.DaysInMonth(DateTime.Today.Year, 12) - DateTime.Today.DayOfYear);
 				}
 				if (Settings.Default.birthday)
 				{
@@ -48,9 +48,9 @@ namespace DaysBefore
 					{
 						years++;
 					}
-					text2 = "Дней до дня рождения: " + dateTime.AddYears(years).Date.Subtract(DateTime.Today.Date).Days;
+					birthdayText = "Дней до дня рождения: " + dateTime.AddYears(years).Date.Subtract(DateTime.Today.Date).Days;
 				}
-				notif.Text = text + "\n" + text2;
+				notif.Text = newYearText + "\n" + birthdayText;
 			};
 			Application.Run();
 		}
