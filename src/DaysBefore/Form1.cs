@@ -211,7 +211,7 @@ namespace DaysBefore
 			base.Controls.Add(this.birthdaycheckbox);
 			base.Controls.Add(this.newyearcheckbox);
 			base.FormBorderStyle = FormBorderStyle.FixedSingle;
-            base.Icon = (Icon)componentResourceManager.GetObject("$this.Icon");
+			base.Icon = (Icon)componentResourceManager.GetObject("$this.Icon");
 			base.MaximizeBox = false;
 			base.MinimizeBox = false;
 			base.Name = "Form1";
